@@ -1,0 +1,146 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Draws six power slots as two rows of three near the bottom of the screen and logs clicks on
+/// them.
+/// </summary>
+[Serializable]
+public class PlayerPoder : MonoBehaviour
+{
+    public Texture2D slotEmpty;
+
+    public PlayerPoder() {}
+
+    public virtual void Awake()
+    {
+    }
+
+    public virtual void Update()
+    {
+        PlayerPoder source = this;
+        // Clicks are read here, once per frame, rather than in OnGUI.
+        source.ClickPoder();
+    }
+
+    public virtual void OnGUI()
+    {
+        var slotWidth = 0.09f * Screen.width;
+        var slotHeight = 0.13f * Screen.height;
+        // initCol holds the top edge (y) and initRow the left edge (x). Rows are spaced by
+        // slotWidth, not slotHeight. Example at 1024×768: slots are 92.16 wide, the first row's
+        // top is 579.68, the second's is 673.84, and each row starts at x 371.76.
+        var initCol = Screen.height - (2 * slotWidth + 4);
+        float initRow;
+        initRow = new float();
+        var initRowFirst = (Screen.width - ((3 * slotWidth) + 4)) / 2;
+        var col = 0;
+        var iconeImg = (Texture2D)null;
+        var powerAux = (TPoder)null;
+
+        for (var i = 0; i < 6; i++)
+        {
+            if (i == 3)
+            {
+                col = 0;
+                initCol += slotWidth + 2;
+            }
+
+            initRow = initRowFirst + (slotWidth * col);
+            // rect is rewritten every frame so it follows the screen size. CheckPoder reads it.
+            TGameManager.instance.GetPoder(i).rect = new Rect(initRow, initCol, slotWidth, slotHeight);
+
+            if (TGameManager.instance.GetPoder(i).disponivel)
+            {
+                // Textures are loaded once and cached on the power, and only for available powers.
+                // Unavailable slots show slotEmpty.
+                if (TGameManager.instance.GetPoder(i).iconeTexture == null)
+                {
+                    TGameManager.instance.GetPoder(i).iconeTexture = (Texture2D)Resources.Load(
+                        "Textures/" + TGameManager.instance.GetPoder(i).icone,
+                         typeof(Texture2D));
+                }
+
+                if (TGameManager.instance.GetPoder(i).iconeTextureSel == null)
+                {
+                    TGameManager.instance.GetPoder(i).iconeTextureSel = (Texture2D)Resources.Load(
+                        "Textures/" + TGameManager.instance.GetPoder(i).iconeSel,
+                         typeof(Texture2D));
+                }
+
+                if (TGameManager.instance.GetPoder(i).selecionado)
+                {
+                    GUI.DrawTexture(TGameManager.instance.GetPoder(i).rect, TGameManager.instance.GetPoder(i).iconeTextureSel);
+                }
+                else
+                {
+                    GUI.DrawTexture(TGameManager.instance.GetPoder(i).rect, TGameManager.instance.GetPoder(i).iconeTexture);
+                }
+            }
+            else
+            {
+                GUI.DrawTexture(TGameManager.instance.GetPoder(i).rect, slotEmpty);
+            }
+
+            col++;
+        }
+    }
+
+    private void ClickPoder()
+    {
+        var source = this;
+        var clickPos = new Vector2();
+
+        if (!Input.multiTouchEnabled)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                clickPos = Input.mousePosition;
+                source.CheckPoder(clickPos);
+            }
+        }
+        else
+        {
+            foreach (Touch touch in Input.touches)
+            {
+                // Touch y is flipped to a top-left origin here. The mouse position is passed on
+                // unflipped.
+                clickPos = new Vector2(
+                    touch.position.x,
+                     Screen.height - touch.position.y);
+                source.CheckPoder(clickPos);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Only logs. On a hit it logs the icon of poderSelecionado and changes no selection.
+    /// </summary>
+    private void CheckPoder(Vector2 aPos)
+    {
+        Debug.Log(" clicou " + aPos.x + " " + aPos.y);
+
+        for (var i = 0; i < 6; i++)
+        {
+            var rect = new Rect(TGameManager.instance.GetPoder(i).rect);
+            rect.y = Screen.height - rect.y;
+            Debug.Log(
+                " rect x" + rect.x + " y" + rect.y +
+                " w: " + rect.width +
+                " h " + rect.height);
+            if (rect.Contains(aPos))
+            {
+                Debug.Log(" contem");
+
+                Debug.Log(" selecionou poder :" + TGameManager.instance.poderSelecionado.icone);
+
+                break;
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

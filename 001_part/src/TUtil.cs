@@ -23,4 +23,15 @@ public class TUtil {
 		float newPixel = Screen.height * percent / 100;
 		return newPixel;
 	}
+
+	// The longer side of the screen picks the larger GUI skins.
+	public static bool GetIsRetina(){
+		int lado = Mathf.Max(Screen.width, Screen.height);
+		return lado >= 960;
+	}
+
+	public static bool GetIsPad3(){
+		int lado = Mathf.Max(Screen.width, Screen.height);
+		return lado >= 2048;
+	}
 }

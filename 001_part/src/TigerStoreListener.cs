@@ -112,6 +112,7 @@ public class TigerStoreListener : MonoBehaviour {
 	    TGameManager.instance.buyMsg = " Transactions Restored";
 		PlayerPrefs.SetInt("restoreinapp",1);
 		TGameManager.instance.isCallRestore=false;
+		TGameManager.instance.waitingProducts = false;
 	}
 
 	// fired when the restore transactions call fails
@@ -119,6 +120,7 @@ public class TigerStoreListener : MonoBehaviour {
 	{
 		TGameManager.instance.buyMsg = "Transaction Restore Failed " + error;
 		TGameManager.instance.isCallRestore=false;
+		TGameManager.instance.waitingProducts = false;
 	}
 	#endregion
 

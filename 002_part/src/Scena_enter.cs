@@ -28,8 +28,8 @@ public class Scena_enter : MonoBehaviour
 	}
 	public virtual void  Start()
 	{
-		TGameManager.instance.isRetina = TGameUtil.GetIsRetina();
-		TGameManager.instance.isIpad3 = TGameUtil.GetIsPad3();
+		TGameManager.instance.isRetina = TUtil.GetIsRetina();
+		TGameManager.instance.isIpad3 = TUtil.GetIsPad3();
 		TGameManager.instance.xpBotFator = this.xpBotFator;
 		TGameManager.instance.xpBotFatorMax = this.xpBotFatorMax;
 		TGameManager.instance.coinsBotFator = this.coinsBotFator;

@@ -8,13 +8,15 @@ using Xunit;
 static class Play
 {
     // A new run: the title screen starts (tuning, catalog), then the scene asked for is loaded.
-    public static void Start(string scene)
+    // What is set up before the title starts (saved values, the screen) comes first.
+    public static void Start(string scene, System.Action before = null)
     {
         Engine.Reset();
         TGameManager.instance = new TGameManager();
         TGameManager.inAppMenu = false;
         TGameManager.msgBooster = string.Empty;
         Scenes.Register();
+        if (before != null) before();
         Load("Scena_enter");
         if (scene != "Scena_enter") Load(scene);
     }

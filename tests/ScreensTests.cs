@@ -9,18 +9,6 @@ public class ScreensTests
     static TGameManager Game { get { return TGameManager.instance; } }
     static string Level { get { return Application.loadedLevelName; } }
 
-    // A new run whose PlayerPrefs are set up before the title screen starts.
-    static void StartWith(Action prefs)
-    {
-        Engine.Reset();
-        TGameManager.instance = new TGameManager();
-        TGameManager.inAppMenu = false;
-        TGameManager.msgBooster = string.Empty;
-        Scenes.Register();
-        prefs();
-        Play.Load("Scena_enter");
-    }
-
     static void OpenStore()
     {
         Play.Start("Scena_menu");
@@ -123,7 +111,7 @@ public class ScreensTests
     [Fact]
     public void TitleRemembersTheBooster()
     {
-        StartWith(() => PlayerPrefs.SetInt(TGameManager.TIGERPACK, 1));
+        Play.Start("Scena_enter", () => PlayerPrefs.SetInt(TGameManager.TIGERPACK, 1));
         Assert.True(Game.tigerpackbuy);
     }
 
@@ -293,7 +281,7 @@ public class ScreensTests
     [Fact]
     public void TitleKeepsTheScreenClass()
     {
-        StartWith(() => Engine.SetScreen(2048, 1536));
+        Play.Start("Scena_enter", () => Engine.SetScreen(2048, 1536));
         Assert.True(Game.isIpad3);
         Assert.True(Game.isRetina);
         Assert.Equal("Scena_enter.customSkin32", GUI.skin.name);

@@ -216,6 +216,12 @@ public class LevelTests
 
         Play.Click("poder03");
         Assert.Contains(Engine.log, l => l.StartsWith(" clicou"));
+        Assert.Contains(" contem", Engine.log);
+
+        Engine.log.Clear();
+        Play.ClickAt(r[0].x + 1, r[0].y - 1);
+        Assert.Contains(Engine.log, l => l.StartsWith(" clicou"));
+        Assert.DoesNotContain(" contem", Engine.log);
     }
 
     [Fact]

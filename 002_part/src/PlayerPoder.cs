@@ -104,11 +104,7 @@ public class PlayerPoder : MonoBehaviour
         {
             foreach (Touch touch in Input.touches)
             {
-                // Touch y is flipped to a top-left origin here. The mouse position is passed on
-                // unflipped.
-                clickPos = new Vector2(
-                    touch.position.x,
-                     Screen.height - touch.position.y);
+                clickPos = new Vector2(touch.position.x, touch.position.y);
                 source.CheckPoder(clickPos);
             }
         }
@@ -119,12 +115,15 @@ public class PlayerPoder : MonoBehaviour
     /// </summary>
     private void CheckPoder(Vector2 aPos)
     {
+        // Converts to GUI's top-left origin, where the slots' rects are. Example: at height 768,
+        // y 8 becomes 760.
+        aPos.y = Screen.height - aPos.y;
+
         Debug.Log(" clicou " + aPos.x + " " + aPos.y);
 
         for (var i = 0; i < 6; i++)
         {
             var rect = new Rect(TGameManager.instance.GetPoder(i).rect);
-            rect.y = Screen.height - rect.y;
             Debug.Log(
                 " rect x" + rect.x + " y" + rect.y +
                 " w: " + rect.width +

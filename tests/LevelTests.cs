@@ -77,6 +77,10 @@ public class LevelTests
             Assert.Null(Play.Find("Unequip"));
             Assert.Null(Play.Find("Equip"));
         }
+        // Close's lower edge lies over the worn item03: the tap closes the popup and opens no other.
+        Rect close = Play.Find("Close").rect;
+        Play.ClickAt(close.x + close.width / 2, close.y + close.height - 2);
+        Assert.Null(Play.Find("Close"));
 
         Play.Click("item03");
         Play.Click("Unequip");
@@ -310,7 +314,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Atira_ARayGoesAfterTwoSecondsAndANumberWithNoProjectileFiresNothing()
+    public void Atira_ARayGoesAfterTwoSecondsOthersAfterFourAndANumberWithNoProjectileFiresNothing()
     {
         Transform origin;
         TShootManager shooter = Shooter(out origin);
@@ -325,8 +329,10 @@ public class LevelTests
         Assert.NotNull(GameObject.Find("ray(Clone)"));
         Engine.Run(0.1f);
         Assert.Null(GameObject.Find("ray(Clone)"));
-        Engine.Run(3);
+        Engine.Run(1.9f);
         Assert.NotNull(GameObject.Find("ball(Clone)"));
+        Engine.Run(0.1f);
+        Assert.Null(GameObject.Find("ball(Clone)"));
     }
 
     [Fact]

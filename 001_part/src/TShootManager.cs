@@ -44,9 +44,7 @@ public class TShootManager : MonoBehaviour {
 		TImpact impact = (TImpact)(newProjectile.gameObject.GetComponent(typeof(TImpact)));
 		impact.ataqueStruct = aAtaque;
 
-		if(aAtaque.tipo==1){
-            Destroy(newProjectile.gameObject, tempo);
-        }
+		Destroy(newProjectile.gameObject, tempo);
 	}
 	
 	public Transform AtivaShield(Transform aTrans, TAtaqueStruct aAtaque)

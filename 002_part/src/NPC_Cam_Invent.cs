@@ -38,6 +38,7 @@ public class NPC_Cam_Invent : MonoBehaviour
     private Rect rectView;
 
     private Texture2D popUpTexture;
+    private Rect rectPopUp;
 
     private Texture2D helpTexture;
     private Rect rectHelp;
@@ -147,11 +148,12 @@ public class NPC_Cam_Invent : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame even while the screen is hidden, so taps on the tab and help areas change
-    /// state regardless of which camera is active.
+    /// Taps on the tab and help areas count only while the screen is shown (cam3 enabled).
     /// </summary>
     public virtual void Update()
     {
+        if(cam3.camera.enabled == false) return;
+
         Vector2 screenPos = default(Vector2);
         Vector2 guiPos = default(Vector2);
 
@@ -223,9 +225,10 @@ public class NPC_Cam_Invent : MonoBehaviour
                 ExibeIconesReservas();
                 ExibeIconesUsados();
 
+                rectPopUp = new Rect();
                 ShowItemSelecionado();
                 // Item taps are read after the popup is drawn, so a tap selects a new item that
-                // shows from the next pass on.
+                // shows from the next pass on. A tap on the popup does not reach the cells under it.
                 ClickItem();
 
                 // Leaving the screen releases its textures first, then switches to cam2 with
@@ -639,7 +642,7 @@ public class NPC_Cam_Invent : MonoBehaviour
     /// </summary>
     private void CheckItemReserva(Vector2 aPos)
     {
-        if(listaReserva == null) return;
+        if(listaReserva == null || rectPopUp.Contains(aPos)) return;
         TItem item = null;
 
         for(int indice=0; indice<listaReserva.length;indice++)
@@ -656,7 +659,7 @@ public class NPC_Cam_Invent : MonoBehaviour
 
     private void CheckItemUsado(Vector2 aPos)
     {
-        if(listaUsado == null) return;
+        if(listaUsado == null || rectPopUp.Contains(aPos)) return;
         TItem item = null;
         
         for(int indice=0; indice<listaUsado.length;indice++)
@@ -695,6 +698,7 @@ public class NPC_Cam_Invent : MonoBehaviour
         Texture2D icone = null;
 
         Rect r = new Rect(x, y, width, height);
+        rectPopUp = r;
 
         if(popUpTexture)
             GUI.DrawTexture(r, popUpTexture);

@@ -29,9 +29,9 @@ public class PlayerPoder : MonoBehaviour
         var slotWidth = 0.09f * Screen.width;
         var slotHeight = 0.13f * Screen.height;
         // initCol holds the top edge (y) and initRow the left edge (x). Rows are spaced by
-        // slotWidth, not slotHeight. Example at 1024×768: slots are 92.16 wide, the first row's
-        // top is 579.68, the second's is 673.84, and each row starts at x 371.76.
-        var initCol = Screen.height - (2 * slotWidth + 4);
+        // slotHeight. Example at 1024×768: slots are 92.16 wide and 99.84 high, the first row's
+        // top is 564.32, the second's is 666.16, and each row starts at x 371.76.
+        var initCol = Screen.height - (2 * slotHeight + 4);
         float initRow;
         initRow = new float();
         var initRowFirst = (Screen.width - ((3 * slotWidth) + 4)) / 2;
@@ -44,7 +44,7 @@ public class PlayerPoder : MonoBehaviour
             if (i == 3)
             {
                 col = 0;
-                initCol += slotWidth + 2;
+                initCol += slotHeight + 2;
             }
 
             initRow = initRowFirst + (slotWidth * col);

@@ -45,13 +45,16 @@ public class LevelTests
 
         Play.Click("item01");
         Shown("Sword", "Equip", "Close");
+        // The popup covers the help icon: a tap there opens no help page.
+        Rect help = Play.Find("help").rect;
+        Play.ClickAt(help.x + help.width / 2, help.y + help.height / 2);
+        Assert.Null(Play.Find("Compositions"));
         Play.Click("Equip");
         Assert.True(Worn("item01"));
         Assert.Null(Play.Find("Equip"));
         Shown("HP :13", "Damage:12", "Armor:13");
         Assert.Equal(1, PlayerPrefs.GetInt("item1uso"));
 
-        Rect help = Play.Find("help").rect;
         Play.Click("help");
         Shown("Compositions", "HP:", "Strength (70%) and vitality (30%).");
         Assert.Null(Play.Find("OK"));

@@ -334,17 +334,20 @@ public class NPC_Cam_Invent : MonoBehaviour
 
     /// <summary>
     /// Tap handler for the tab strip and help icon. A tap inside rectHelp toggles the help page;
-    /// otherwise a tap inside rectView picks a tab by which third of its height was hit.
+    /// otherwise a tap inside rectView picks a tab by which third of its height was hit, unless
+    /// the help page covers it. A tap on the item popup reaches neither.
     /// </summary>
     private void CheckViewClick(Vector2 aPos)
     {
+            if(rectPopUp.Contains(aPos)) return;
+
             if(rectHelp.Contains(aPos))
             {
                 exibeHelp = !exibeHelp;
             }
             else
             {
-                if(!rectView.Contains(aPos)) return;
+                if(!rectView.Contains(aPos) || exibeHelp) return;
 
                 int tabAtual = 1;
 

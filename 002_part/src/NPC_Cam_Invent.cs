@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Boo.Lang;
 using UnityScript.Lang;
 
 [Serializable]

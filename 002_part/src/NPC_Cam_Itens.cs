@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -68,7 +67,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 
         // Starts with item id 1 selected, so the detail panel has something to show before the
         // first click.
-        if (RuntimeServices.EqualityOperator(itemSelecionado, null))
+        if (itemSelecionado == null)
         {
             itemSelecionado = TGameManager.instance.GetItemById(1);
         }
@@ -219,7 +218,7 @@ public class NPC_Cam_Itens : MonoBehaviour
                 // second_loop marks the call that created lista, so items are pushed only once.
                 // Later calls only draw and reuse the stored rectLoja. Setting lista to null
                 // forces a rebuild.
-                if (RuntimeServices.EqualityOperator(lista, null))
+                if (lista == null)
                 {
                     lista = new Array();
                     second_loop = true;
@@ -259,7 +258,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 
     private void ExibeItemSelecionado()
     {
-        if (RuntimeServices.EqualityOperator(itemSelecionado, null))
+        if (itemSelecionado == null)
         {
             return;
         }
@@ -353,7 +352,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 
     private void CheckItem(Vector2 aPos)
     {
-        if (RuntimeServices.EqualityOperator(lista, null))
+        if (lista == null)
         {
             return;
         }

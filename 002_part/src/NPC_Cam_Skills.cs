@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -190,7 +189,7 @@ public class NPC_Cam_Skills : MonoBehaviour
 
             icone = (Texture2D)Resources.Load("Textures/" + powerLoja.icone, typeof(Texture2D));
             // The selected power is drawn with its iconeSel texture.
-            if (RuntimeServices.EqualityOperator(powerLoja, itemSelecionado))
+            if (powerLoja == itemSelecionado)
             {
                 icone = (Texture2D)Resources.Load("Textures/" + powerLoja.iconeSel, typeof(Texture2D));
             }
@@ -204,7 +203,7 @@ public class NPC_Cam_Skills : MonoBehaviour
                 col = 0;
             }
 
-            if (RuntimeServices.EqualityOperator(lista, null))
+            if (lista == null)
             {
                 lista = new Array();
                 second_loop = true;
@@ -219,7 +218,7 @@ public class NPC_Cam_Skills : MonoBehaviour
 
     private void ExibeItemSelecionado()
     {
-        if (RuntimeServices.EqualityOperator(itemSelecionado, null))
+        if (itemSelecionado == null)
         {
             return;
         }
@@ -315,7 +314,7 @@ public class NPC_Cam_Skills : MonoBehaviour
 
     private void CheckItem(Vector2 aPos)
     {
-        if (RuntimeServices.EqualityOperator(lista, null))
+        if (lista == null)
         {
             return;
         }

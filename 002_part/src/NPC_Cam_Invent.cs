@@ -29,11 +29,11 @@ public class NPC_Cam_Invent : MonoBehaviour
     private Texture2D textSup;
     private Texture2D textInf;
 
-    private Texture2D iventTexture;
+    private Texture2D inventTexture;
 
     private Texture2D tabView;
-    private Texture2D tabSatus;
     private Texture2D tabAttributes;
+    private Texture2D tabStatus;
     private Rect rectView;
 
     private Texture2D popUpTexture;
@@ -95,9 +95,9 @@ public class NPC_Cam_Invent : MonoBehaviour
             textInf =(Texture2D)Resources.Load("Textures/npc_invent03", typeof(Texture2D));
         }
 
-        if(iventTexture == null)
+        if(inventTexture == null)
         {
-            iventTexture =(Texture2D)Resources.Load("Textures/Invent", typeof(Texture2D));
+            inventTexture =(Texture2D)Resources.Load("Textures/Invent", typeof(Texture2D));
         }
 
         if(tabView == null)
@@ -105,14 +105,14 @@ public class NPC_Cam_Invent : MonoBehaviour
             tabView =(Texture2D)Resources.Load("Textures/tab1", typeof(Texture2D));
         }
 
-        if(tabSatus == null)
-        {
-            tabSatus =(Texture2D)Resources.Load("Textures/tab2", typeof(Texture2D));
-        }
-
         if(tabAttributes == null)
         {
-            tabAttributes =(Texture2D)Resources.Load("Textures/tab3", typeof(Texture2D));
+            tabAttributes =(Texture2D)Resources.Load("Textures/tab2", typeof(Texture2D));
+        }
+
+        if(tabStatus == null)
+        {
+            tabStatus =(Texture2D)Resources.Load("Textures/tab3", typeof(Texture2D));
         }
 
         if(popUpTexture == null)
@@ -136,10 +136,10 @@ public class NPC_Cam_Invent : MonoBehaviour
         if(textDireita  != null)textDireita=null;
         if(textSup      != null)textSup=null;
         if(textInf      != null)textInf=null;
-        if(iventTexture != null)iventTexture=null;
+        if(inventTexture != null)inventTexture=null;
         if(tabView != null)tabView=null;
-        if(tabSatus != null)tabSatus=null;
         if(tabAttributes != null)tabAttributes=null;
+        if(tabStatus != null)tabStatus=null;
         if(popUpTexture != null)popUpTexture=null;
         if(helpTexture != null)helpTexture=null;
 
@@ -210,7 +210,7 @@ public class NPC_Cam_Invent : MonoBehaviour
             // The inventory backdrop is drawn for the attribute and status tabs only; view 1
             // leaves that area for the tab art alone.
             if(currentView!=1)
-                if(iventTexture != null)GUI.DrawTexture(new Rect(Screen.width*0.05f, Screen.height*0.1f, Screen.width*0.4434f, Screen.height*0.6016f), iventTexture);
+                if(inventTexture != null)GUI.DrawTexture(new Rect(Screen.width*0.05f, Screen.height*0.1f, Screen.width*0.4434f, Screen.height*0.6016f), inventTexture);
 
             if(!exibeHelp)
             {
@@ -378,13 +378,13 @@ public class NPC_Cam_Invent : MonoBehaviour
         }
         else if(currentView == 2)
         {
-            if(tabSatus)
-                GUI.DrawTexture(rectView, tabSatus);
+            if(tabAttributes)
+                GUI.DrawTexture(rectView, tabAttributes);
         }
         else
         {
-            if(tabAttributes)
-                GUI.DrawTexture(rectView, tabAttributes);
+            if(tabStatus)
+                GUI.DrawTexture(rectView, tabStatus);
         }
         
         if(helpTexture)
@@ -466,14 +466,14 @@ public class NPC_Cam_Invent : MonoBehaviour
 
 
         TItem item = null;
-        int tamReserva = playerInventario.GetItesReservaLen();
+        int tamReserva = playerInventario.GetItensReservaLen();
         int linha = 0, coluna = 0;
 
         Rect r = new Rect();
         Texture2D icone = null;
         int exibeLength = 0;
 
-        bool isLoja = false;
+        bool novaLista = false;
 
         for(int indice = 0; indice<tamReserva; indice++)
         {
@@ -496,12 +496,12 @@ public class NPC_Cam_Invent : MonoBehaviour
             if(listaReserva == null)
             {
                 listaReserva = new UnityScript.Lang.Array();
-                isLoja = true;
+                novaLista = true;
             }
 
-            // isLoja stays true for the whole loop once the list is created in this call, so all
+            // novaLista stays true for the whole loop once the list is created in this call, so all
             // items of that frame get a rectangle, not just the first.
-            if(isLoja)
+            if(novaLista)
             {
                 item.rectLoja = new Rect(r);
                 listaReserva.Push(item);
@@ -559,7 +559,7 @@ public class NPC_Cam_Invent : MonoBehaviour
         Texture2D icone = null;
         int exibeLength = 0;
 
-        bool isLoja = false;
+        bool novaLista = false;
         
         for(int indice = 0; indice<tamUsado; indice++)
         {
@@ -579,10 +579,10 @@ public class NPC_Cam_Invent : MonoBehaviour
             if(listaUsado== null)
             {
                 listaUsado = new UnityScript.Lang.Array();
-                isLoja = true;
+                novaLista = true;
             }
             
-            if(isLoja)
+            if(novaLista)
             {
                 item.rectLoja = new Rect(r);
                 listaUsado.Push(item);

@@ -185,7 +185,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 
         // ADICIONA ITENS COMPRAVEIS NA LISTA
 
-        var second_loop = false;
+        var novaLista = false;
 
         for (int i = 0; i < maxItens; i++)
         {
@@ -215,15 +215,15 @@ public class NPC_Cam_Itens : MonoBehaviour
                     col = 0;
                 }
 
-                // second_loop marks the call that created lista, so items are pushed only once.
+                // novaLista marks the call that created lista, so items are pushed only once.
                 // Later calls only draw and reuse the stored rectLoja. Setting lista to null
                 // forces a rebuild.
                 if (lista == null)
                 {
                     lista = new Array();
-                    second_loop = true;
+                    novaLista = true;
                 }
-                if (second_loop)
+                if (novaLista)
                 {
                     itemLoja.rectLoja = new Rect(posIcone);
                     lista.Push(itemLoja);
@@ -361,21 +361,21 @@ public class NPC_Cam_Itens : MonoBehaviour
         // at height 768, y 700 becomes 68.
         aPos.y = Screen.height - aPos.y;
 
-        var tempPower = (TItem)null;
+        var tempItem = (TItem)null;
 
         for (var i = 0; i < lista.length; i++)
         {
-            tempPower = (lista[i]) as TItem;
+            tempItem = (lista[i]) as TItem;
 
-            if (new Rect(tempPower.rectLoja).Contains(aPos))
+            if (new Rect(tempItem.rectLoja).Contains(aPos))
             {
-                itemSelecionado = tempPower;
+                itemSelecionado = tempItem;
 
                 // For items with precoTipo 2, the inventory works out the price when the item is
                 // picked, before the panel shows it.
-                if (tempPower.precoTipo == 2)
+                if (tempItem.precoTipo == 2)
                 {
-                    playerInventario.CalculaPreco(tempPower);
+                    playerInventario.CalculaPreco(tempItem);
                 }
 
                 msg = string.Empty;

@@ -173,7 +173,7 @@ public class NPC_Cam_Skills : MonoBehaviour
         var iAux = 0;
 
         // ADICIONA ITENS COMPRAVEIS NA LISTA
-        var second_loop = false;
+        var novaLista = false;
         for (int i = 0; i < maxItens; i++)
         {
             powerLoja = TGameManager.instance.GetPoder(i);
@@ -206,9 +206,9 @@ public class NPC_Cam_Skills : MonoBehaviour
             if (lista == null)
             {
                 lista = new Array();
-                second_loop = true;
+                novaLista = true;
             }
-            if (second_loop)
+            if (novaLista)
             {
                 powerLoja.rectLoja = new Rect(posIcone);
                 lista.Push(powerLoja);
@@ -258,13 +258,13 @@ public class NPC_Cam_Skills : MonoBehaviour
                      "Required level: " + itemSelecionado.levelRequired);
             }
 
-            bool showLearn = GUI.Button(new Rect(
+            bool hasPressed = GUI.Button(new Rect(
                          Screen.width / 10 * 5.25f,
                          Screen.height / 10 * 6f,
                          Screen.width * 0.2f,
                          Screen.height * 0.1f),
                           "Learn");
-            if (showLearn)
+            if (hasPressed)
             {
                 var retMsg = playerInventario.LearnPoder(itemSelecionado);
                 // Null means the power was learned. lista keeps its entries because learned powers

@@ -27,13 +27,13 @@ public class PlayerPoder : MonoBehaviour
     {
         var slotWidth = 0.09f * Screen.width;
         var slotHeight = 0.13f * Screen.height;
-        // initCol holds the top edge (y) and initRow the left edge (x). Rows are spaced by
-        // slotHeight. Example at 1024×768: slots are 92.16 wide and 99.84 high, the first row's
-        // top is 564.32, the second's is 666.16, and each row starts at x 371.76.
-        var initCol = Screen.height - (2 * slotHeight + 4);
-        float initRow;
-        initRow = new float();
-        var initRowFirst = (Screen.width - ((3 * slotWidth) + 4)) / 2;
+        // Rows are spaced by slotHeight. Example at 1024×768: slots are 92.16 wide and 99.84
+        // high, the first row's top is 564.32, the second's is 666.16, and each row starts at
+        // x 371.76.
+        var rowTop = Screen.height - (2 * slotHeight + 4);
+        float slotLeft;
+        slotLeft = new float();
+        var rowLeft = (Screen.width - ((3 * slotWidth) + 4)) / 2;
         var col = 0;
         var iconeImg = (Texture2D)null;
         var powerAux = (TPoder)null;
@@ -43,12 +43,12 @@ public class PlayerPoder : MonoBehaviour
             if (i == 3)
             {
                 col = 0;
-                initCol += slotHeight + 2;
+                rowTop += slotHeight + 2;
             }
 
-            initRow = initRowFirst + (slotWidth * col);
+            slotLeft = rowLeft + (slotWidth * col);
             // rect is rewritten every frame so it follows the screen size. CheckPoder reads it.
-            TGameManager.instance.GetPoder(i).rect = new Rect(initRow, initCol, slotWidth, slotHeight);
+            TGameManager.instance.GetPoder(i).rect = new Rect(slotLeft, rowTop, slotWidth, slotHeight);
 
             if (TGameManager.instance.GetPoder(i).disponivel)
             {

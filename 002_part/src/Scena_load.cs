@@ -3,7 +3,7 @@ using System;
 
 public class Scena_load : MonoBehaviour
 {
-	private Texture2D SkillsBG;
+	private Texture2D loadingBG;
 	private bool flagLoad;
 	private float startTime;
 
@@ -29,7 +29,7 @@ public class Scena_load : MonoBehaviour
             flagLoad = true;
             // Save in PlayerPrefs and cleanup
             PlayerPrefs.SetString("cena", GameLoadControl.GetInstance().cenaToLoad);
-            SkillsBG = null;
+            loadingBG = null;
             Resources.UnloadUnusedAssets();
             Application.LoadLevel(GameLoadControl.GetInstance().cenaToLoad);
         }
@@ -39,8 +39,8 @@ public class Scena_load : MonoBehaviour
     public virtual void OnGUI()
     {
         if (Time.time < startTime + 0.2f) return;  // Wait a bit
-        if (SkillsBG == null) SkillsBG = (Texture2D)Resources.Load("Textures/Loading", typeof(Texture2D));
-        if (SkillsBG) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), SkillsBG);
+        if (loadingBG == null) loadingBG = (Texture2D)Resources.Load("Textures/Loading", typeof(Texture2D));
+        if (loadingBG) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), loadingBG);
     }
 
 	public virtual void  Main()

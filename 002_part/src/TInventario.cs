@@ -46,7 +46,7 @@ public class TInventario : MonoBehaviour
 			PlayerPrefs.SetInt("poder" + aPoder.id, aPoder.disponivel ? 1 : 0);
 	}
 
-	public int GetItesReservaLen()
+	public int GetItensReservaLen()
 	{
 		return reserva.Count;
 	}

@@ -19,8 +19,7 @@ public class TShootManager : MonoBehaviour {
 
 	public void Atira(TAtaqueStruct aAtaque)
 	{
-		Rigidbody projectile = null;
-		projectile = aAtaque.projectile;
+		Rigidbody projectile = aAtaque.projectile;
 
 		if(projectile==null){ // se for null eu uso o tipo de projetil
 			projectile = GetProjetil(aAtaque.projetil);

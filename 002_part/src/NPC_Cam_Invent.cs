@@ -153,7 +153,6 @@ public class NPC_Cam_Invent : MonoBehaviour
     {
         if(cam3.camera.enabled == false) return;
 
-        Vector2 screenPos = default(Vector2);
         Vector2 guiPos = default(Vector2);
 
         if(!Input.multiTouchEnabled)
@@ -165,7 +164,6 @@ public class NPC_Cam_Invent : MonoBehaviour
                 // GUI space has its origin at the top left, while mouse and touch positions start
                 // at the bottom left, so y is flipped against Screen.height before hit tests.
                 guiPos = new Vector2(Input.mousePosition.x, (Screen.height - Input.mousePosition.y));
-                screenPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 
                 CheckViewClick(guiPos);
 
@@ -176,7 +174,6 @@ public class NPC_Cam_Invent : MonoBehaviour
             foreach(Touch touch in Input.touches)
             {
                 if(touch.phase!= TouchPhase.Began) continue;
-                screenPos = new Vector2(touch.position.x, touch.position.y);
                 guiPos = new Vector2(touch.position.x, Screen.height - touch.position.y);
 
                 CheckViewClick(guiPos);
@@ -201,7 +198,7 @@ public class NPC_Cam_Invent : MonoBehaviour
         {
             LoadTextures();
 
-            if(textEsquerda != null)GUI.DrawTexture(new Rect(0*(0), 0, Screen.width*0.05f, Screen.height), textEsquerda);
+            if(textEsquerda != null)GUI.DrawTexture(new Rect(0, 0, Screen.width*0.05f, Screen.height), textEsquerda);
             if(textDireita  != null)GUI.DrawTexture(new Rect(Screen.width*0.5f, 0, Screen.width*0.5f, Screen.height), textDireita);
 
             if(textSup != null)GUI.DrawTexture(new Rect(Screen.width*0.05f, 0, Screen.width*0.45f, Screen.height*0.1f), textSup);
@@ -266,8 +263,6 @@ public class NPC_Cam_Invent : MonoBehaviour
         float x = (Screen.width - width)/2;
         float y = (Screen.height - height )/2;
 
-        Texture2D icone = null;
-
         Rect r = new Rect(x, y, width, height);
 
         int linha = 0;
@@ -282,47 +277,47 @@ public class NPC_Cam_Invent : MonoBehaviour
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"HP:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.8f),"Strength (70%) and vitality (30%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.8f),"Strength (70%) and vitality (30%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"HP Recovery:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Vitality.");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Vitality.");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Damage:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Strength(50%),dexterity(40%) and agility(10%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Strength(50%),dexterity(40%) and agility(10%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Atk speed:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"agility(80%) and dexterity(20%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"agility(80%) and dexterity(20%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Armor:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Strength(60%) and dexterity(40%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Strength(60%) and dexterity(40%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Speed:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Agility.");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Agility.");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Magic Attack:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Intelligence(70%) and mentality(30%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Intelligence(70%) and mentality(30%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Magic delay:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Mentality(70%) and intelligence(30%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Mentality(70%) and intelligence(30%).");
         linha=linha+1;
         GUI.color =highLightColor;
         GUI.Label( new Rect(x+8, y+8+linha*Screen.height*0.08f, col, Screen.height*0.07f),"Magic armor:");
         GUI.color = colPreviousGUIColor;
-        GUI.Label( new Rect(x+8+Screen.width*0.25f, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Mentality(60%) and intelligence(40%).");
+        GUI.Label( new Rect(x+8+col, y+8+linha*Screen.height*0.08f, Screen.width*0.7f,Screen.height*0.7f),"Mentality(60%) and intelligence(40%).");
         linha=linha+1;
 
         if(GUI.Button( new Rect(Screen.width*0.4f, Screen.height*0.89f, Screen.width*0.2f,Screen.height*0.08f),"Ok"))
@@ -348,8 +343,6 @@ public class NPC_Cam_Invent : MonoBehaviour
             {
                 if(!rectView.Contains(aPos) || exibeHelp) return;
 
-                int tabAtual = 1;
-
                 // Offset from the top of the tab strip. With a strip 300 px high each third is 100
                 // px, so a tap 150 px down selects view 2, and one at exactly 100 px still selects
                 // view 1.
@@ -367,10 +360,6 @@ public class NPC_Cam_Invent : MonoBehaviour
 
     private void ExibeButtonsView()
     {
-        Rect r = new Rect();
-
-        int indice = 0;
-
         if(currentView == 1)
         {
             if(tabView)
@@ -401,9 +390,7 @@ public class NPC_Cam_Invent : MonoBehaviour
             playerAtributos = (TAtributos) player.GetComponent(typeof(TAtributos));
         }
 
-        Rect r = new Rect();
-
-        r = new Rect(Screen.width*0.06f, Screen.height*0.12f, Screen.width*0.25f, Screen.height*0.08f);
+        Rect r = new Rect(Screen.width*0.06f, Screen.height*0.12f, Screen.width*0.25f, Screen.height*0.08f);
         GUI.Label( r,"Strength :" + playerAtributos.forca);
         r = new Rect(Screen.width*0.06f, Screen.height*0.2f, Screen.width*0.25f, Screen.height*0.08f);
         GUI.Label( r,"Vitality :" + playerAtributos.constituicao);
@@ -503,12 +490,12 @@ public class NPC_Cam_Invent : MonoBehaviour
             // items of that frame get a rectangle, not just the first.
             if(novaLista)
             {
-                item.rectLoja = new Rect(r);
+                item.rectLoja = r;
                 listaReserva.Push(item);
             }
             else if(item.novo)
             {
-                item.rectLoja = new Rect(r);
+                item.rectLoja = r;
                 item.novo=false;
                 listaReserva.Push(item);
             }
@@ -584,7 +571,7 @@ public class NPC_Cam_Invent : MonoBehaviour
             
             if(novaLista)
             {
-                item.rectLoja = new Rect(r);
+                item.rectLoja = r;
                 listaUsado.Push(item);
             }
         }
@@ -650,7 +637,7 @@ public class NPC_Cam_Invent : MonoBehaviour
         for(int indice=0; indice<listaReserva.length;indice++)
         {
             item = listaReserva[indice] as TItem;
-            if(new Rect(item.rectLoja).Contains(aPos))
+            if(item.rectLoja.Contains(aPos))
             {
                 SetItemSelecionado(item);
                 //break quebra o for
@@ -667,7 +654,7 @@ public class NPC_Cam_Invent : MonoBehaviour
         for(int indice=0; indice<listaUsado.length;indice++)
         {
             item = listaUsado[indice] as TItem;
-            if(new Rect(item.rectLoja).Contains(aPos))
+            if(item.rectLoja.Contains(aPos))
             {
                 SetItemSelecionado(item);
                 //break quebra o for

@@ -79,9 +79,6 @@ public class NPC_Cam_Itens : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool isActive = true;
-        var source = this;
-
         // The iPad 3 skin wins over the retina skin when both flags are set.
         if (TGameManager.instance.isIpad3)
         {
@@ -97,7 +94,7 @@ public class NPC_Cam_Itens : MonoBehaviour
         }
 
         // Cam4 Itens
-        if (cam4.camera.enabled == isActive)
+        if (cam4.camera.enabled)
         {
             if (ItensBG == null)
             {
@@ -133,9 +130,9 @@ public class NPC_Cam_Itens : MonoBehaviour
                 cam5.enabled = false;
             }
 
-            source.ExibeIcones();
-            source.ExibeItemSelecionado();
-            source.ClickItem();
+            ExibeIcones();
+            ExibeItemSelecionado();
+            ClickItem();
 
             // The tint is saved and restored so the orange applies only to the message, not to GUI
             // drawn later.
@@ -177,7 +174,6 @@ public class NPC_Cam_Itens : MonoBehaviour
         var col = 0;
 
         Rect posIcone;
-        posIcone = new Rect();
 
         Texture2D icone = null;
 
@@ -225,7 +221,7 @@ public class NPC_Cam_Itens : MonoBehaviour
                 }
                 if (novaLista)
                 {
-                    itemLoja.rectLoja = new Rect(posIcone);
+                    itemLoja.rectLoja = posIcone;
                     lista.Push(itemLoja);
                 }
             }
@@ -327,7 +323,6 @@ public class NPC_Cam_Itens : MonoBehaviour
 
     private void ClickItem()
     {
-        var source = this;
         var clickPos = new Vector2();
 
         // The mouse is used only when multi-touch is off; otherwise every current touch is tested.
@@ -337,7 +332,7 @@ public class NPC_Cam_Itens : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 clickPos = Input.mousePosition;
-                source.CheckItem(clickPos);
+                CheckItem(clickPos);
             }
         }
         else
@@ -345,7 +340,7 @@ public class NPC_Cam_Itens : MonoBehaviour
             foreach (Touch touch in Input.touches)
             {
                 clickPos = new Vector2(touch.position.x, touch.position.y);
-                source.CheckItem(clickPos);
+                CheckItem(clickPos);
             }
         }
     }
@@ -361,13 +356,13 @@ public class NPC_Cam_Itens : MonoBehaviour
         // at height 768, y 700 becomes 68.
         aPos.y = Screen.height - aPos.y;
 
-        var tempItem = (TItem)null;
+        TItem tempItem = null;
 
         for (var i = 0; i < lista.length; i++)
         {
-            tempItem = (lista[i]) as TItem;
+            tempItem = lista[i] as TItem;
 
-            if (new Rect(tempItem.rectLoja).Contains(aPos))
+            if (tempItem.rectLoja.Contains(aPos))
             {
                 itemSelecionado = tempItem;
 

@@ -71,9 +71,6 @@ public class NPC_Cam_Skills : MonoBehaviour
     
     public virtual void OnGUI()
     {
-        bool isActive = true;
-        var source = this;
-
         if (TGameManager.instance.isIpad3)
         {
             GUI.skin = customSkin32;
@@ -88,7 +85,7 @@ public class NPC_Cam_Skills : MonoBehaviour
         }
 
         // Cam5 Skills
-        if (cam5.camera.enabled == isActive)
+        if (cam5.camera.enabled)
         {
 
             if (SkillsBG == null)
@@ -124,9 +121,9 @@ public class NPC_Cam_Skills : MonoBehaviour
                 cam5.enabled = false;
             }
 
-            source.ExibeIcones();
-            source.ExibeItemSelecionado();
-            source.ClickItem();
+            ExibeIcones();
+            ExibeItemSelecionado();
+            ClickItem();
 
             // msg
             var guicolor = GUI.color;
@@ -166,7 +163,6 @@ public class NPC_Cam_Skills : MonoBehaviour
         var col = 0;
 
         Rect posIcone;
-        posIcone = new Rect();
 
         Texture2D icone = null;
 
@@ -210,7 +206,7 @@ public class NPC_Cam_Skills : MonoBehaviour
             }
             if (novaLista)
             {
-                powerLoja.rectLoja = new Rect(posIcone);
+                powerLoja.rectLoja = posIcone;
                 lista.Push(powerLoja);
             }
         }
@@ -289,7 +285,6 @@ public class NPC_Cam_Skills : MonoBehaviour
 
     private void ClickItem()
     {
-        var source = this;
         var clickPos = new Vector2();
 
         // The mouse is used only when multi-touch is off; otherwise each touch is tested.
@@ -299,7 +294,7 @@ public class NPC_Cam_Skills : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 clickPos = Input.mousePosition;
-                source.CheckItem(clickPos);
+                CheckItem(clickPos);
             }
         }
         else
@@ -307,7 +302,7 @@ public class NPC_Cam_Skills : MonoBehaviour
             foreach (Touch touch in Input.touches)
             {
                 clickPos = new Vector2(touch.position.x, touch.position.y);
-                source.CheckItem(clickPos);
+                CheckItem(clickPos);
             }
         }
     }
@@ -322,13 +317,13 @@ public class NPC_Cam_Skills : MonoBehaviour
         // Converts to GUI's top-left origin. Example: at height 768, y 700 becomes 68.
         aPos.y = Screen.height - aPos.y;
 
-        var tempPower = (TPoder)null;
+        TPoder tempPower = null;
 
         for (var i = 0; i < lista.length; i++)
         {
-            tempPower = (lista[i]) as TPoder;
+            tempPower = lista[i] as TPoder;
 
-            if (new Rect(tempPower.rectLoja).Contains(aPos))
+            if (tempPower.rectLoja.Contains(aPos))
             {
                 itemSelecionado = tempPower;
 

@@ -18,9 +18,8 @@ public class PlayerPoder : MonoBehaviour
 
     public virtual void Update()
     {
-        PlayerPoder source = this;
         // Clicks are read here, once per frame, rather than in OnGUI.
-        source.ClickPoder();
+        ClickPoder();
     }
 
     public virtual void OnGUI()
@@ -32,11 +31,8 @@ public class PlayerPoder : MonoBehaviour
         // x 371.76.
         var rowTop = Screen.height - (2 * slotHeight + 4);
         float slotLeft;
-        slotLeft = new float();
         var rowLeft = (Screen.width - ((3 * slotWidth) + 4)) / 2;
         var col = 0;
-        var iconeImg = (Texture2D)null;
-        var powerAux = (TPoder)null;
 
         for (var i = 0; i < 6; i++)
         {
@@ -88,7 +84,6 @@ public class PlayerPoder : MonoBehaviour
 
     private void ClickPoder()
     {
-        var source = this;
         var clickPos = new Vector2();
 
         if (!Input.multiTouchEnabled)
@@ -96,7 +91,7 @@ public class PlayerPoder : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 clickPos = Input.mousePosition;
-                source.CheckPoder(clickPos);
+                CheckPoder(clickPos);
             }
         }
         else
@@ -104,7 +99,7 @@ public class PlayerPoder : MonoBehaviour
             foreach (Touch touch in Input.touches)
             {
                 clickPos = new Vector2(touch.position.x, touch.position.y);
-                source.CheckPoder(clickPos);
+                CheckPoder(clickPos);
             }
         }
     }
@@ -122,7 +117,7 @@ public class PlayerPoder : MonoBehaviour
 
         for (var i = 0; i < 6; i++)
         {
-            var rect = new Rect(TGameManager.instance.GetPoder(i).rect);
+            var rect = TGameManager.instance.GetPoder(i).rect;
             Debug.Log(
                 " rect x" + rect.x + " y" + rect.y +
                 " w: " + rect.width +

@@ -56,8 +56,7 @@ public class chest : MonoBehaviour {
 		
 		if(this.timeDrop > 0)
 		{
-			Vector3 position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
-			Vector3 posicao = cam.WorldToScreenPoint(position);
+			Vector3 posicao = cam.WorldToScreenPoint(this.transform.position);
             // Shift left by half the label width to center it.
             posicao.x = posicao.x - Screen.width * 0.2f/2;
 			// Screen points count y from the bottom, GUI from the top.
@@ -73,8 +72,7 @@ public class chest : MonoBehaviour {
 		if(this.timeDrop == 0)
 		{
 			if(other.gameObject.name == "Player"){
-				TInventario inventario;
-				inventario  = (TInventario)other.gameObject.transform.GetComponent(typeof(TInventario));
+				TInventario inventario = (TInventario)other.gameObject.transform.GetComponent(typeof(TInventario));
 				if(inventario != null)
 				{
 					this.timeDrop = Time.time;
@@ -82,7 +80,7 @@ public class chest : MonoBehaviour {
 					// coins.
 					this.coinsGive = Random.Range(this.coinsMin,this.coinsMax);
 					inventario.grana = inventario.grana + this.coinsGive;
-					inventario.Save((TItem)null, (TPoder)null);
+					inventario.Save(null, null);
 					// Hidden, not destroyed, so the sound and label finish; Update destroys it
 					// three seconds later.
 					transform.renderer.enabled = false;

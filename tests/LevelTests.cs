@@ -1,4 +1,4 @@
-// Jobs 9 to 15: the screens of the first level (inventory, item shop, skill shop, power bar),
+// The screens of the first level (inventory, item shop, skill shop, power bar),
 // the chest, the follow camera, and the shooting manager.
 using System;
 using UnityEngine;

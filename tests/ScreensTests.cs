@@ -1,4 +1,4 @@
-// The screens outside the levels (jobs 1-8) and TUtil (job 16), played through what the frames draw.
+// The screens outside the levels and TUtil, played through what the frames draw.
 using System;
 using UnityEngine;
 using Xunit;
@@ -24,7 +24,7 @@ public class ScreensTests
         Play.ClickAt(b.rect.x + b.rect.width / 2, b.rect.y + b.rect.height / 2);
     }
 
-    // ---- One test a job ----
+    // ---- One test each ----
 
     [Fact]
     public void TitleCopiesTheTuningAndBuildsTheCatalog()

@@ -51,8 +51,7 @@ public class Scena_menu : MonoBehaviour
             float height1 = 0.3f * Screen.height;
             float left = (Screen.width - width1) / 2;
             float top = (Screen.height - height1) / 2;
-            Rect rect2;
-            rect2 = new Rect(left, top, width1, height1 + 8);
+            Rect rect2 = new Rect(left, top, width1, height1 + 8);
             if (this.textPnlBG)
                GUI.DrawTexture(rect2, textPnlBG);
             GUI.Label(new Rect(left + 6, (float)((Screen.height) * 0.38), (float)((Screen.width) * 0.54), (float)((Screen.height) * 0.16)), "All progress of your character will be lost. Do you confirm the Reset?");
